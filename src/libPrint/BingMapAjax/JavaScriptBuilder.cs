@@ -231,7 +231,7 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
             else
             {
                 var ccount = count + 1;
-                scriptBuilder.Append("function AddPoly" + count + "(mapName){{if (mapName==mainMap){AddPoly" + ccount + "(mapName);}}");
+                scriptBuilder.Append("function AddPoly" + count + "(mapName){if (mapName==mainMap){AddPoly" + ccount + "(mapName);}}");
             }
             districtsScript = scriptBuilder.ToString();
             return districtsScript;
