@@ -21,21 +21,22 @@ namespace PelvoZa.libPrint.Tests
         }
 
         [Fact]
-        public void GeneralizeThenClean_KeepsOneSnappedPointPerGridCell()
+        public void GeneralizeThenClean_KeepsOneSnappedPointPerGridCellWithItsSign()
         {
             const int zoom = 7;
             double lngCell = .01098632;
             double latCell = .009698274;
-            IList<Point> points = new[] { new Point(-82.0001, 28.0001), new Point(-82.0002, 28.0002), new Point(-81.5, 28.5) };
+            IList<Point> points = new[] { new Point(-82.0001, 28.0001), new Point(-82.0002, 28.0002), new Point(-81.5, -28.5) };
 
             IList<Point> cleaned = KMLPointReduction.CleanPolygons(KMLPointReduction.GeneralizePolyPoints(points, zoom));
 
             Assert.Equal(2, cleaned.Count);
-            Assert.InRange(cleaned[0].Longitude, 82.0001 - lngCell, 82.0001 + lngCell);
+            Assert.InRange(cleaned[0].Longitude, -82.0001 - lngCell, -82.0001 + lngCell);
             Assert.InRange(cleaned[0].Latitude, 28.0001 - latCell, 28.0001 + latCell);
             Assert.Equal(Math.Round(cleaned[0].Longitude / lngCell), cleaned[0].Longitude / lngCell, 5);
             Assert.Equal(Math.Round(cleaned[0].Latitude / latCell), cleaned[0].Latitude / latCell, 5);
-            Assert.InRange(cleaned[1].Longitude, 81.5 - lngCell, 81.5 + lngCell);
+            Assert.InRange(cleaned[1].Longitude, -81.5 - lngCell, -81.5 + lngCell);
+            Assert.InRange(cleaned[1].Latitude, -28.5 - latCell, -28.5 + latCell);
         }
     }
 }

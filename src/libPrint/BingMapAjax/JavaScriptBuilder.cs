@@ -39,7 +39,7 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                             myCoordinates = myCoordinates3;
                             // skip polygons whose first vertex falls inside the excluded box
                             SqlGeometry sampleBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
-                            SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (-" + myCoordinates[0].Longitude + " " +
+                            SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (" + myCoordinates[0].Longitude + " " +
                                                                                      myCoordinates[0].Latitude + ")")), 4326).MakeValid().STBuffer(.005);
                             if (myPolyGeom.STIntersects(sampleBoxGeom) == false)
                             {
@@ -51,11 +51,11 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
 
                                     if (cnt2 < vcnt)
                                     {
-                                        scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", -" + myCoordinate.Longitude + "),");
+                                        scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                     }
                                     else
                                     {
-                                        scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", -" + myCoordinate.Longitude + ")");
+                                        scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + ")");
                                     }
                                     cnt2++;
                                 }
@@ -103,11 +103,11 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
 
                         if (cnt2 < vcnt)
                         {
-                            scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", -" + myCoordinate.Longitude + "),");
+                            scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                         }
                         else
                         {
-                            scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", -" + myCoordinate.Longitude + ")");
+                            scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + ")");
                         }
                         cnt2++;
                     }
@@ -173,7 +173,7 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
 
                         // skip polygons whose first vertex falls inside the excluded box
                         SqlGeometry sampleBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
-                        SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (-" + myCoordinates[0].Longitude + " " +
+                        SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (" + myCoordinates[0].Longitude + " " +
                                                                                  myCoordinates[0].Latitude + ")")), 4326).MakeValid().STBuffer(.005);
                         if (myPolyGeom.STIntersects(sampleBoxGeom) == false)
                         {
@@ -186,11 +186,11 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
 
                                 if (cnt < vcnt)
                                 {
-                                    scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", -" + myCoordinate.Longitude + "),");
+                                    scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                 }
                                 else
                                 {
-                                    scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", -" + myCoordinate.Longitude + ")");
+                                    scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + ")");
                                 }
                                 cnt++;
                             }

@@ -27,12 +27,12 @@ namespace PelvoZa.libPrint.KML
                 //  depending on the zoom level used for this polygon it will determine how many points to exclude from the original polygon.
 
                 double res = (.01098632 / Math.Pow(2, reduceZoomLevel - 7));
-                double resultFinal = (Convert.ToInt32(Math.Abs(intLng) / res)) * res;
+                double resultFinal = (Convert.ToInt32(intLng / res)) * res;
 
                 // now for Latitude..
                 double intLat = double.Parse(polyPointOut.Latitude.ToString());
                 double res2 = (.009698274 / Math.Pow(2, reduceZoomLevel - 7));
-                double resultFinal2 = (Convert.ToInt32(Math.Abs(intLat) / res2)) * res2;
+                double resultFinal2 = (Convert.ToInt32(intLat / res2)) * res2;
 
                 // Now we will add this point to list of the polygon points.
                 Point pStore = new Point();
