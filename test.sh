@@ -7,7 +7,10 @@ if ! compgen -G "/usr/lib/postgresql/*/bin/postgres" >/dev/null; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
-service postgresql start
+if ! pg_isready -q; then
+    rm -f /var/run/postgresql/.s.PGSQL.*.lock   # left by a server that is no longer running
+    service postgresql start
+fi
 
 (cd / && su postgres -c "psql -q -v ON_ERROR_STOP=1") <<'SQL'
 SET client_min_messages = warning;
