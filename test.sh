@@ -19,7 +19,7 @@ DROP ROLE IF EXISTS census;
 CREATE ROLE census LOGIN PASSWORD 'census';
 CREATE DATABASE census OWNER census;
 SQL
-PGPASSWORD=census psql -q -v ON_ERROR_STOP=1 -h localhost -U census -d census -f src/Evdezo16/DataAccess/CensusData.sql
+PGPASSWORD=census psql -q -v ON_ERROR_STOP=1 -h localhost -U census -d census -f src/DataAccess/CensusData.sql
 
 export CENSUS_DB="Host=localhost;Database=census;Username=census;Password=census"
 dotnet test tests/libPrint.Tests
