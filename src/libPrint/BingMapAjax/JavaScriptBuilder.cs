@@ -38,10 +38,10 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                             var myCoordinates3 = KMLPointReduction.CleanPolygons(myCoordinates2);
                             myCoordinates = myCoordinates3;
                             // skip polygons whose first vertex falls inside the excluded box
-                            SqlGeometry sampleBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
+                            SqlGeometry excludedBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
                             SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (" + myCoordinates[0].Longitude + " " +
                                                                                      myCoordinates[0].Latitude + ")")), 4326).MakeValid().STBuffer(.005);
-                            if (myPolyGeom.STIntersects(sampleBoxGeom) == false)
+                            if (myPolyGeom.STIntersects(excludedBoxGeom) == false)
                             {
                                 scriptBuilder.Append("var vertices" + cnt + " = new Array(");
                                 int vcnt = myCoordinates.Count();
@@ -172,10 +172,10 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                         myCoordinates = myCoordinates3;
 
                         // skip polygons whose first vertex falls inside the excluded box
-                        SqlGeometry sampleBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
+                        SqlGeometry excludedBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
                         SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (" + myCoordinates[0].Longitude + " " +
                                                                                  myCoordinates[0].Latitude + ")")), 4326).MakeValid().STBuffer(.005);
-                        if (myPolyGeom.STIntersects(sampleBoxGeom) == false)
+                        if (myPolyGeom.STIntersects(excludedBoxGeom) == false)
                         {
 
                             scriptBuilder.Append("var vertices" + cnt2 + " = new Array(");
@@ -207,12 +207,12 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                     // split kmlDocumentPlacemark.ExtendedData.centerPoint.coordinates into lat and long
                     var centerPointLatLongString = kdp.ExtendedData.centerPoint.coordinates;
                     var centerPointLatLong = centerPointLatLongString.Split(new[] { ',', ' ' });
-                    var tempLat = (Double.Parse(centerPointLatLong[0]) + .01);
-                    var tempLong = (Double.Parse(centerPointLatLong[1]) - .1);
+                    var tempLong = (Double.Parse(centerPointLatLong[0]) + .01);
+                    var tempLat = (Double.Parse(centerPointLatLong[1]) - .1);
                     scriptBuilder.Append("var pushpin;");
                     scriptBuilder.Append("var pushpinOptions;");
                     scriptBuilder.Append("if (mapName==mainMap){pushpinOptions = { icon: '../images/blank.png', text: '" + kdp.name + "', height: 20, width: 20, typeName: 'districtLabel'};}");
-                    scriptBuilder.Append("if (mapName==mainMap){pushpin = new m.Pushpin(new m.Location(" + tempLong + ", " + tempLat + "), pushpinOptions);}");
+                    scriptBuilder.Append("if (mapName==mainMap){pushpin = new m.Pushpin(new m.Location(" + tempLat + ", " + tempLong + "), pushpinOptions);}");
                     scriptBuilder.Append("if (mapName!=mainMap){pushpinOptions = { icon: '../images/blank.png', text: '" + kdp.name + "', height: 20, width: 20, typeName: 'districtLabel'};}");
                     scriptBuilder.Append("if (mapName!=mainMap){pushpin = new m.Pushpin(new m.Location(" + centerPointLatLong[1] + ", " + centerPointLatLong[0] + "), pushpinOptions);}");
                     scriptBuilder.Append("mapName.entities.push(pushpin);");
