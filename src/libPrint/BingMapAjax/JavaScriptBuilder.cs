@@ -28,15 +28,13 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                     List<kmlDocumentPlacemarkMultiGeometry> pmmglist = kdp.MultiGeometry.Select(mg => mg).ToList();
                     foreach (kmlDocumentPlacemarkMultiGeometry kdpmg in pmmglist)
                     {
-                        List<kmlDocumentPlacemarkMultiGeometryPolygon> pmpolylist = kdpmg.Polygon.Select(p => p).ToList();
                         scriptBuilder.Append("function AddCountyPoly" + count + "(mapName){");
                         int cnt = 0;
                         foreach (kmlDocumentPlacemarkMultiGeometryPolygon pmp in kdpmg.Polygon)
                         {
                             myCoordinates = ParseCoordinates(pmp.outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                            var myCoordinates2 = KMLPointReduction.GeneralizePolyPoints(myCoordinates, reduceZoomLevel);
-                            var myCoordinates3 = KMLPointReduction.CleanPolygons(myCoordinates2);
-                            myCoordinates = myCoordinates3;
+                            myCoordinates = KMLPointReduction.GeneralizePolyPoints(myCoordinates, reduceZoomLevel);
+                            myCoordinates = KMLPointReduction.CleanPolygons(myCoordinates);
                             // skip polygons whose first vertex falls inside the excluded box
                             SqlGeometry excludedBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
                             SqlGeometry myPolyGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POINT (" + myCoordinates[0].Longitude + " " +
@@ -90,9 +88,8 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                     myCoordinates = ParseCoordinates(thecoords);
 
                     // reduce number of points....
-                    var myCoordinates2 = KMLPointReduction.GeneralizePolyPoints(myCoordinates, reduceZoomLevel);
-                    var myCoordinates3 = KMLPointReduction.CleanPolygons(myCoordinates2);
-                    myCoordinates = myCoordinates3;
+                    myCoordinates = KMLPointReduction.GeneralizePolyPoints(myCoordinates, reduceZoomLevel);
+                    myCoordinates = KMLPointReduction.CleanPolygons(myCoordinates);
 
                     scriptBuilder.Append("function AddCountyPoly" + count + "(mapName){");
                     scriptBuilder.Append("vertices = new Array(");
@@ -133,15 +130,10 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 count++;
             } // finish loop through the 'placemarks' that make up the kml doc of the state counties base layer
 
-            var getMainMapCountiesJavaScript = scriptBuilder.ToString();
-            return getMainMapCountiesJavaScript;
+            return scriptBuilder.ToString();
         }
         public static string GetDistrictsJavaScript(string mapName, bool moreMapsLeft, kml kmlDeserialized, int reduceZoomLevel)
         {
-            var districtsScript = "";
-
-            var districtsName = kmlDeserialized.Items[0].name;
-
             var count = 1;
             var scriptBuilder = new StringBuilder();
             List<kmlDocumentPlacemark> pmlist = kmlDeserialized.Items[0].Placemark.Select(pm => pm).ToList();
@@ -159,7 +151,6 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 List<kmlDocumentPlacemarkMultiGeometry> pmmglist = kdp.MultiGeometry.Select(mg => mg).ToList();
                 foreach (kmlDocumentPlacemarkMultiGeometry kdpmg in pmmglist)
                 {
-                    List<kmlDocumentPlacemarkMultiGeometryPolygon> pmpolylist = kdpmg.Polygon.Select(p => p).ToList();
                     scriptBuilder.Append("function AddPoly" + count + "(mapName){");
                     int cnt2 = 0;
                     foreach (kmlDocumentPlacemarkMultiGeometryPolygon pmp in kdpmg.Polygon)
@@ -167,9 +158,8 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                         myCoordinates = ParseCoordinates(pmp.outerBoundaryIs.linearRing.coordinates.ToString());
 
                         // reduce total points distribution....
-                        var myCoordinates2 = KMLPointReduction.GeneralizePolyPoints(myCoordinates, reduceZoomLevel);
-                        var myCoordinates3 = KMLPointReduction.CleanPolygons(myCoordinates2);
-                        myCoordinates = myCoordinates3;
+                        myCoordinates = KMLPointReduction.GeneralizePolyPoints(myCoordinates, reduceZoomLevel);
+                        myCoordinates = KMLPointReduction.CleanPolygons(myCoordinates);
 
                         // skip polygons whose first vertex falls inside the excluded box
                         SqlGeometry excludedBoxGeom = SqlGeometry.STGeomFromText(new SqlChars(new SqlString("POLYGON ((-82.987476999999984 24.575284000000082, -82.7665090000001 24.575284000000082, -82.7665090000001 24.726282000000133, -82.987476999999984 24.726282000000133, -82.987476999999984 24.575284000000082))")), 4326).MakeValid();
@@ -233,12 +223,10 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 var ccount = count + 1;
                 scriptBuilder.Append("function AddPoly" + count + "(mapName){if (mapName==mainMap){AddPoly" + ccount + "(mapName);}}");
             }
-            districtsScript = scriptBuilder.ToString();
-            return districtsScript;
+            return scriptBuilder.ToString();
         }
         public static string GetMapInsetCountiesJavaScript(string mapName, Point[] mapInsetBoxPts, kmlDocument kmlDeserialized)
         {
-            var insetCountiesScript = "";
             var counter = 1;
             var fillColor = "polygoncolor = new m.Color(0,0,0,0);";
             var scriptBuilder = new StringBuilder();
@@ -252,14 +240,12 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 BoxPtsInset[1] = new Point(Double.Parse(kdp.ExtendedData.latLonAltBox.east), Double.Parse(kdp.ExtendedData.latLonAltBox.south));
 
                 // create sqlgeometry from the corner points of the inset map box....
-                var insetRegionGeom = new SqlGeometry();
                 var part1 = new SqlChars(new SqlString("LINESTRING(" + mapInsetBoxPts[0].Longitude + " " + mapInsetBoxPts[0].Latitude + ", " + mapInsetBoxPts[1].Longitude + " " + mapInsetBoxPts[1].Latitude + ")"));
-                insetRegionGeom = SqlGeometry.STGeomFromText(part1, 4326);
+                var insetRegionGeom = SqlGeometry.STGeomFromText(part1, 4326);
 
                 // create sqlgeometry from West, East, North, and South bounding box coordinates of the kml county polygon inset block...
-                var kmlRegionGeom = new SqlGeometry();
                 var part2 = new SqlChars(new SqlString("LINESTRING(" + BoxPtsInset[0].Longitude + " " + BoxPtsInset[0].Latitude + ", " + BoxPtsInset[1].Longitude + " " + BoxPtsInset[1].Latitude + ")"));
-                kmlRegionGeom = SqlGeometry.STGeomFromText(part2, 4326);
+                var kmlRegionGeom = SqlGeometry.STGeomFromText(part2, 4326);
 
                 if (kdp.MultiGeometry != null)
                 {
@@ -270,7 +256,6 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                         {
                             
                             // let's just clip the intersection area...
-                            var polyList = multiGeom.Polygon.Select(p => p).ToList();
                             scriptBuilder.Append("function AddCountyPoly" + mapName + counter + "(mapName){");
 
                             int cnt2 = 0;
@@ -288,19 +273,16 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                                     var createMultiPolyKmlDeserialized = KMLSerialFunctions.DeserializeKML(createMultiPolyKml.ToString().Replace("\\", string.Empty));
                                     if (clippedMapBoxGeom.STAsText().ToSqlString().ToString().Contains("MULTIPOLYGON"))
                                     {
-                                        var multiPolyList = createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon.Select(p2 => p2).ToList();
                                         var cntr = 0;
                                         foreach (var multiPoly in createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon)
                                         {
                                             myCoordinates = ParseCoordinates(createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon[cntr].outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                                            int vsize = 0;
-                                            vsize = myCoordinates.Count();
+                                            int vsize = myCoordinates.Count();
                                             if (vsize > 0) // only add something if they return any vertices (not NULL)
                                             {
                                                 scriptBuilder.Append("var vertices" + cnt2 + cntr + " = new Array(");
-                                                foreach (var mycoordinate in myCoordinates)
+                                                foreach (var myCoordinate in myCoordinates)
                                                 {
-                                                    var myCoordinate = mycoordinate;
                                                     scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                                 }
                                                 scriptBuilder.Remove(scriptBuilder.Length - 1, 1);
@@ -324,12 +306,9 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                                     else
                                     {
                                         myCoordinates = ParseCoordinates(createMultiPolyKmlDeserialized.Items[0].Placemark[0].Polygon[0].outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                                        int vsize = 0;
-                                        vsize = myCoordinates.Count();
                                         scriptBuilder.Append("var vertices" + cnt2 + " = new Array(");
-                                        foreach (var mycoordinate in myCoordinates)
+                                        foreach (var myCoordinate in myCoordinates)
                                         {
-                                            var myCoordinate = mycoordinate;
                                             scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                         }
                                         scriptBuilder.Remove(scriptBuilder.Length - 1, 1);
@@ -366,7 +345,6 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                         else
                         {
                             // let's just clip the intersection area...
-                            var polyList = kdp.Polygon.Select(p => p).ToList();
                             scriptBuilder.Append("function AddCountyPoly" + mapName + counter + "(mapName){");
 
                             int cnt2 = 0;
@@ -385,19 +363,16 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                                     if (clippedMapBoxGeom.STAsText().ToSqlString().ToString().Contains("MULTIPOLYGON"))
                                     {
 
-                                        var multiPolyList = createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon.Select(p2 => p2).ToList();
                                         var cntr = 0;
                                         foreach (var multiPoly in createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon)
                                         {
                                             myCoordinates = ParseCoordinates(createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon[cntr].outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                                            int vsize = 0;
-                                            vsize = myCoordinates.Count();
+                                            int vsize = myCoordinates.Count();
                                             if (vsize > 0) // only add something if they return any vertices (not NULL)
                                             {
                                                 scriptBuilder.Append("var vertices" + cnt2 + cntr + " = new Array(");
-                                                foreach (var mycoordinate in myCoordinates)
+                                                foreach (var myCoordinate in myCoordinates)
                                                 {
-                                                    var myCoordinate = mycoordinate;
                                                     scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                                 }
                                                 scriptBuilder.Remove(scriptBuilder.Length - 1, 1);
@@ -421,12 +396,9 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                                     else
                                     {
                                         myCoordinates = ParseCoordinates(createMultiPolyKmlDeserialized.Items[0].Placemark[0].Polygon[0].outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                                        int vsize = 0;
-                                        vsize = myCoordinates.Count();
                                         scriptBuilder.Append("var vertices" + cnt2 + " = new Array(");
-                                        foreach (var mycoordinate in myCoordinates)
+                                        foreach (var myCoordinate in myCoordinates)
                                         {
-                                            var myCoordinate = mycoordinate;
                                             scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                         }
                                         scriptBuilder.Remove(scriptBuilder.Length - 1, 1);
@@ -456,12 +428,10 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 counter++;
             } // finish loop through the 'placemarks' that make up the kml doc of the state counties base layer
 
-            insetCountiesScript = scriptBuilder.ToString();
-            return insetCountiesScript;
+            return scriptBuilder.ToString();
         }
         public static string GetMapInsetDistrictsJavaScript(string mapName, Point[] mapInsetBoxPts, kml kmlDeserialized)
         {
-            var insetDistrictsScript = "";
             var counter = 1;
             var scriptBuilder = new StringBuilder();
             List<kmlDocumentPlacemark> kmlDocList = kmlDeserialized.Items[0].Placemark.Select(pm => pm).ToList();
@@ -473,14 +443,12 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 BoxPtsInset[1] = new Point(Double.Parse(kdp.ExtendedData.latLonAltBox.east), Double.Parse(kdp.ExtendedData.latLonAltBox.south));
 
                 // create sqlgeometry from the corner points of the inset map box....
-                var insetRegionGeom = new SqlGeometry();
                 var part1 = new SqlChars(new SqlString("LINESTRING(" + mapInsetBoxPts[0].Longitude + " " + mapInsetBoxPts[0].Latitude + ", " + mapInsetBoxPts[1].Longitude + " " + mapInsetBoxPts[1].Latitude + ")"));
-                insetRegionGeom = SqlGeometry.STGeomFromText(part1, 4326);
+                var insetRegionGeom = SqlGeometry.STGeomFromText(part1, 4326);
 
                 // create sqlgeometry from West, East, North, and South bounding box coordinates of the kml district polygon inset block...
-                var kmlRegionGeom = new SqlGeometry();
                 var part2 = new SqlChars(new SqlString("LINESTRING(" + BoxPtsInset[0].Longitude + " " + BoxPtsInset[0].Latitude + ", " + BoxPtsInset[1].Longitude + " " + BoxPtsInset[1].Latitude + ")"));
-                kmlRegionGeom = SqlGeometry.STGeomFromText(part2, 4326);
+                var kmlRegionGeom = SqlGeometry.STGeomFromText(part2, 4326);
 
                 var multiGeomList = kdp.MultiGeometry.Select(mg => mg).ToList();
                 foreach (var multiGeom in multiGeomList)
@@ -494,7 +462,6 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
 
                         var fillColor = "polygoncolor = new m.Color(100," + polygoncolor.R + "," + polygoncolor.G + "," + polygoncolor.B + ");";
                         // let's just clip the intersection area...
-                        var polyList = multiGeom.Polygon.Select(p => p).ToList();
                         scriptBuilder.Append("function AddPoly" + mapName + counter + "(mapName){");
 
                         int cnt2 = 0;
@@ -513,20 +480,17 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                                 if (clippedMapBoxGeom.STAsText().ToSqlString().ToString().Contains("MULTIPOLYGON"))
                                 {
 
-                                    var multiPolyList = createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon.Select(p2 => p2).ToList();
                                     var cntr = 0;
                                     foreach (var multiPoly in createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon)
                                     {
                                         myCoordinates = ParseCoordinates(createMultiPolyKmlDeserialized.Items[0].Placemark[0].MultiGeometry[0].Polygon[cntr].outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                                        int vsize = 0;
-                                        vsize = myCoordinates.Count();
+                                        int vsize = myCoordinates.Count();
 
                                         if (vsize > 0) // only add something if they return any vertices (not NULL)
                                         {
                                             scriptBuilder.Append("var vertices" + cnt2 + cntr + " = new Array(");
-                                            foreach (var mycoordinate in myCoordinates)
+                                            foreach (var myCoordinate in myCoordinates)
                                             {
-                                                var myCoordinate = mycoordinate;
                                                 scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                             }
                                             scriptBuilder.Remove(scriptBuilder.Length - 1, 1);
@@ -550,12 +514,9 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                                 else
                                 {
                                     myCoordinates = ParseCoordinates(createMultiPolyKmlDeserialized.Items[0].Placemark[0].Polygon[0].outerBoundaryIs.linearRing.coordinates.ToString().Replace("-", " -"));
-                                    int vsize = 0;
-                                    vsize = myCoordinates.Count();
                                     scriptBuilder.Append("var vertices" + cnt2 + " = new Array(");
-                                    foreach (var mycoordinate in myCoordinates)
+                                    foreach (var myCoordinate in myCoordinates)
                                     {
-                                        var myCoordinate = mycoordinate;
                                         scriptBuilder.Append("new m.Location(" + myCoordinate.Latitude + ", " + myCoordinate.Longitude + "),");
                                     }
                                     scriptBuilder.Remove(scriptBuilder.Length - 1, 1);
@@ -582,8 +543,7 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 }
             } // finish loop through the 'placemarks' that make up the kml doc of the districts layer
 
-            insetDistrictsScript = scriptBuilder.ToString();
-            return insetDistrictsScript;
+            return scriptBuilder.ToString();
         }
         public static SqlGeometry CreateClippedPolyFromBoundingBox(IList<Point> PolyPts, SqlGeometry mapBoxGeom)
         {
@@ -599,8 +559,8 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 for (int i = 0; i < PolyPts.Count; i++)
                 {
                     Point v = PolyPts[i];
-                    double lon = double.Parse(v.Longitude.ToString());
-                    double lat = double.Parse(v.Latitude.ToString());
+                    double lon = v.Longitude;
+                    double lat = v.Latitude;
                     sw.Append(lon + " " + lat + ",");
                     if (i == 0)
                     {
@@ -620,7 +580,6 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 SqlString sgCheck = sqlgObject.STAsText().ToSqlString();
                 if (sgCheck.ToString().Contains("GEOMETRYCOLLECTION"))
                 {
-                    int collectionSize = (int)sqlgObject.STNumGeometries();
                     SqlGeometry geomHolder = new SqlGeometry();
 
                     // collection could either contain a point or line, we only want polygons
@@ -636,16 +595,15 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                     sqlgObject = geomHolder;
                 }
             }
-            catch (Exception ex) // WKT is invalid
+            catch (Exception) // WKT is invalid
             {
-                String thisIsMyException = ex.ToString();
             }
             SqlGeometry sgInter = sqlgObject.STIntersection(mapBoxGeom.STEnvelope()).MakeValid();
             return sgInter;
         }
         public static Point GetLabelLocation(SqlGeometry geom)
         {
-            SqlGeometry labelGeom = new SqlGeometry();
+            SqlGeometry labelGeom;
             Point pt = new Point();
             SqlGeometry sqlCentroid;
             // get the envelope of geom so we can get the min and max x and y coords
@@ -751,9 +709,8 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
                 pt.Longitude = (double)labelGeom.STPointN(1).STX;
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String thisIsMyException = ex.ToString();
                 labelGeom = geom.STCentroid();
                 return pt;
             }
@@ -829,9 +786,8 @@ namespace PelvoZa.libPrint.BingMapAjaxHelpers
 
                     xmlParsedPoints.Add(p);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    String thisIsMyException = ex.ToString();
                 }
             }
 
