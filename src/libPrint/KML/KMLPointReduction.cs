@@ -13,26 +13,24 @@ namespace PelvoZa.libPrint.KML
 
         public static IList<Point> GeneralizePolyPoints(IList<Point> iPolyPts, int reduceZoomLevel)
         {
-            Point polyPointOut = new Point();
-
             // Go through the polygon points, snapping each one to the grid used to filter the results
             // first to the Longitude:
             List<Point> listPointsReturn = new List<Point>();
 
             for (int i = 0; i < iPolyPts.Count; i++)
             {
-                polyPointOut = iPolyPts[i];
-                double intLng = double.Parse(polyPointOut.Longitude.ToString()); // Convert to string and reassign to double.
+                Point polyPointOut = iPolyPts[i];
+                double lng = polyPointOut.Longitude;
 
                 //  depending on the zoom level used for this polygon it will determine how many points to exclude from the original polygon.
 
                 double res = (.01098632 / Math.Pow(2, reduceZoomLevel - 7));
-                double resultFinal = (Convert.ToInt32(intLng / res)) * res;
+                double resultFinal = (Convert.ToInt32(lng / res)) * res;
 
                 // now for Latitude..
-                double intLat = double.Parse(polyPointOut.Latitude.ToString());
+                double lat = polyPointOut.Latitude;
                 double res2 = (.009698274 / Math.Pow(2, reduceZoomLevel - 7));
-                double resultFinal2 = (Convert.ToInt32(intLat / res2)) * res2;
+                double resultFinal2 = (Convert.ToInt32(lat / res2)) * res2;
 
                 // Now we will add this point to list of the polygon points.
                 Point pStore = new Point();

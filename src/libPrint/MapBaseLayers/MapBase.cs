@@ -11,11 +11,8 @@ namespace PelvoZa.libPrint.MapBaseLayers
     {
         public static KML.kmlDocument GetCountiesBaseShapes()
         {
-            List<ShapeDTO> mShapeList = new List<ShapeDTO>();
             DAL_CensusData countyDAL = new DAL_CensusData();
-            List<ShapeDTO> shapeList = countyDAL.GetCountyShapes();
-
-            mShapeList = shapeList.Select(x => x).ToList();
+            List<ShapeDTO> mShapeList = countyDAL.GetCountyShapes();
 
             KML.kmlDocument cnty = new KML.kmlDocument();
             cnty.Placemark = new KML.kmlDocumentPlacemark[mShapeList.Count];
@@ -30,7 +27,7 @@ namespace PelvoZa.libPrint.MapBaseLayers
 
                     kml parcelKML = KMLSerialFunctions.DeserializeKML(strKml.Replace("\\", string.Empty));
 
-                    Microsoft.SqlServer.Types.SqlGeometry parcelG = Microsoft.SqlServer.Types.SqlGeometry.STGeomFromText(new System.Data.SqlTypes.SqlChars(q.wkt.ToString()), 4326);
+                    Microsoft.SqlServer.Types.SqlGeometry parcelG = Microsoft.SqlServer.Types.SqlGeometry.STGeomFromText(new System.Data.SqlTypes.SqlChars(q.wkt), 4326);
 
                     KML.kmlDocumentPlacemark placemark = new KML.kmlDocumentPlacemark();
 
